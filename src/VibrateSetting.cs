@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class VibrateSetting : MonoBehaviour
+{
+    public UIToggle vibrateToggle;
+    
+    private void Start() {
+        vibrateToggle.value = PrefUtils.GetVibrate();
+    }
+
+    public void OnValueChanged() {
+        PrefUtils.SetVibrate(vibrateToggle.value);
+    }
+}

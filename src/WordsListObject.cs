@@ -1,0 +1,15 @@
+using System;
+
+public class WordListObject
+{
+	public Word[] words;
+}
+
+/// <summary>
+/// Wrapper that holds an array of words inside one object.
+/// </summary>
+[Serializable]
+public class WordsListObject  
+{
+	public Word[] words;
+}
