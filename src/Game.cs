@@ -6,7 +6,6 @@ using Firebase;
 using Firebase.Auth;
 using Firebase.RemoteConfig;
 using Assets.Scripts;
-using Assets.Scripts.Mappers;
 
 
 public class Game : MonoBehaviour {

@@ -4,7 +4,6 @@ using UnityEngine;
 using System;
 using Assets.Scripts;
 using Firebase.Auth;
-using GoogleMobileAds.Api.Mediation.AppLovin;
 
 public class Menu : MonoBehaviour {
     private static readonly Queue<Action> executeOnMainThread = new Queue<Action>();

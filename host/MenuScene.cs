@@ -1,0 +1,9 @@
+// The menu scene's builder (Constants.SCENE_MENU).
+using UnityEngine;
+
+public static partial class Scenes
+{
+    static void BuildMenu()
+    {
+    }
+}
