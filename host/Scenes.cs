@@ -114,4 +114,17 @@ public static partial class Scenes
         }
         return Obj(name, prefabs);
     }
+
+    /// <summary>The TwoButtonPopup prefab: a message, a positive button with its label and a negative button.</summary>
+    public static GameObject TwoButtonPopupPrefab()
+    {
+        TweenAlpha tween = Fade("TwoButtonPopup", Prefab("TwoButtonPopupHolder"));
+        TwoButtonPopup popup = tween.gameObject.AddComponent<TwoButtonPopup>();
+        popup.tweenAlpha = tween;
+        popup.messageLabel = Label("PopupMessage", tween.gameObject);
+        popup.positiveButton = Obj<UIButton>("PopupYes", tween.gameObject);
+        popup.positiveButtonLabel = Label("PopupYesLabel", popup.positiveButton.gameObject, "Ok");
+        popup.negativeButton = Obj<UIButton>("PopupNo", tween.gameObject);
+        return tween.gameObject;
+    }
 }

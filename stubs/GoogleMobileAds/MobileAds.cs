@@ -89,3 +89,30 @@ namespace GoogleMobileAds.Api
         }
     }
 }
+
+namespace GoogleMobileAds.Api.Mediation.UnityAds
+{
+    public static class UnityAds
+    {
+        public static void SetGDPRConsentMetaData(bool consent)
+        {
+            Console.Error.WriteLine("Ads: UnityAds GDPR consent " + consent);
+        }
+    }
+}
+
+namespace GoogleMobileAds.Api.Mediation.Vungle
+{
+    public enum VungleConsent
+    {
+        ACCEPTED
+    }
+
+    public static class Vungle
+    {
+        public static void UpdateConsentStatus(VungleConsent consent)
+        {
+            Console.Error.WriteLine("Ads: Vungle consent " + consent);
+        }
+    }
+}
