@@ -11,6 +11,12 @@ public abstract class Play
     protected readonly StringWriter log = new StringWriter();
     protected string screen;
 
+    // The test runs on a pool thread; spare threads let Firebase continuations arrive on time.
+    static Play()
+    {
+        System.Threading.ThreadPool.SetMinThreads(8, 8);
+    }
+
     protected Play()
     {
         Console.SetError(TextWriter.Synchronized(log));

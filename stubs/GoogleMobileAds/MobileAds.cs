@@ -1,5 +1,5 @@
-// Stand-in for the Google Mobile Ads SDK and its mediation adapters: ads load at once, and
-// showing one or giving consent is a line on standard error.
+// Stand-in for the Google Mobile Ads SDK and its mediation adapters: ads load at once; loading or
+// showing one, or giving consent, is a line on standard error.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -43,6 +43,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             loaded = true;
+            Console.Error.WriteLine("Ads: interstitial loaded");
         }
 
         public bool IsLoaded()
@@ -71,6 +72,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request, string adUnitId)
         {
             loaded = true;
+            Console.Error.WriteLine("Ads: rewarded video loaded");
         }
 
         public bool IsLoaded()
