@@ -71,10 +71,10 @@ public static class Host
         return Engine.Roots.SelectMany(Tree).Where(go => go.name == name && go.activeInHierarchy).Skip(nth - 1).FirstOrDefault();
     }
 
-    // Taps the nth active button of that name; a disabled button or collider takes no tap.
+    // Taps the nth shown button of that name; a disabled button or collider takes no tap.
     static void Click(string name, int nth)
     {
-        UIButton button = Engine.Roots.SelectMany(Tree).Where(go => go.name == name && go.activeInHierarchy)
+        UIButton button = Engine.Roots.SelectMany(Tree).Where(go => go.name == name && Shown(go))
             .Select(go => go.GetComponent<UIButton>()).Where(b => b != null).Skip(nth - 1).FirstOrDefault();
         if (button == null)
         {
