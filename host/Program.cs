@@ -63,6 +63,7 @@ public static class Host
         {
             Engine.Frame();
             Thread.Sleep(2);
+            SpinWait.SpinUntil(() => ThreadPool.PendingWorkItemCount == 0, 100);
         }
     }
 

@@ -71,7 +71,7 @@ public class Fight : MonoBehaviour
 		// send.
 		if (Utils.GetAvailableWordsEverybody() <= 0)
 		{
-			Overlay.Instance.ShowMessage(Constants.LOCALIZE_ENOUGH_WORDS_ADDED);
+			Overlay.Instance.ShowMessage(Localization.Get(Constants.LOCALIZE_ENOUGH_WORDS_ADDED));
 			return;
 		}
 		String word = addWordLabel.text.ToLower();

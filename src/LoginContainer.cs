@@ -221,7 +221,7 @@ public class LoginContainer : MonoBehaviour {
                     return;
                 }
 
-                Debug.Log("Password updated successfully.");
+                executeOnMainThread.Enqueue(SignIn);
             });
         }
     }

@@ -75,10 +75,10 @@ public class SessionData
                 // words[i][0] throw, and a letter reappearing after another makes Add throw.
                 if(i == 0)
                 {
-                    romanianDictionary.Add(words[i][0], new List<string>());
+                    romanianDictionary.Add(words[i][0], new List<string> { words[i] });
                 }else if(words[i][0] != words[i-1][0])
                 {
-                    romanianDictionary.Add(words[i][0], new List<string>());
+                    romanianDictionary.Add(words[i][0], new List<string> { words[i] });
                 }
                 else
                 {
@@ -98,10 +98,10 @@ public class SessionData
                 words.Add(word.TrimEnd('\r', '\n'));
                 if(i == 0)
                 {
-                    englishDictionary.Add(words[i][0], new List<string>());
+                    englishDictionary.Add(words[i][0], new List<string> { words[i] });
                 }else if(words[i][0] != words[i-1][0])
                 {
-                    englishDictionary.Add(words[i][0], new List<string>());
+                    englishDictionary.Add(words[i][0], new List<string> { words[i] });
                 }
                 else
                 {

@@ -48,7 +48,7 @@ public class TriedWord : MonoBehaviour
                 labelGuessed.text = "N-a ghicit";
             }
         }
-        if (word.Tried())
+        if (word.GetPlayerStars() >= 0)
         {
             labelYouGuessed.color = Color.green;
             labelYouGuessed.text = "L-ai ghicit";

@@ -1,4 +1,5 @@
-// Stand-in for Firebase Cloud Functions: the game's server functions, answered from memory.
+// Stand-in for Firebase Cloud Functions: the game's server functions, answered from memory;
+// with FUNCTIONS_OFFLINE=1 in the environment every call fails, as with no network.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,6 +39,8 @@ namespace Firebase.Functions
 
         internal static object Answer(string name, IDictionary<string, object> data)
         {
+            if (Environment.GetEnvironmentVariable("FUNCTIONS_OFFLINE") == "1")
+                throw new FirebaseException(14, "The server can't be reached.");
             string me = FirebaseAuth.DefaultInstance.CurrentUser?.UserId;
             switch (name)
             {
@@ -59,7 +62,7 @@ namespace Firebase.Functions
                     JsonObject tried = words.Find(x => (string)x["wordId"] == (string)data["wordId"])
                         ?? throw new FirebaseException(5, "No word with id " + data["wordId"]);
                     int mistakes = Convert.ToInt32(data["mistakes"]);
-                    int stars = mistakes >= 5 ? -1 : mistakes == 0 ? 3 : mistakes <= 2 ? 2 : mistakes == 3 ? 1 : 0;
+                    int stars = mistakes >= 5 ? -1 : mistakes <= 0 ? 3 : mistakes <= 2 ? 2 : mistakes == 3 ? 1 : 0;
                     tried["players"].AsArray().Add(new JsonObject { ["userId"] = (string)data["userId"], ["stars"] = stars });
                     if (stars >= 0)
                         tried["guessedBy"] = (int)tried["guessedBy"] + 1;
