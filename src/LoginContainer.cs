@@ -28,7 +28,7 @@ public class LoginContainer : MonoBehaviour {
         if (nicknameInput.value.Length >= 3) {
             if (IsValidEmail(emailInput.value)) {
                 if (passwordInput.value.Length > 0) {
-                    if (CurrentUser.GetUser() != null && !PrefUtils.GetEmail().Contains("@studio.example")) {
+                    if (CurrentUser.GetUser() != null && !PrefUtils.GetEmail().Contains("@players.example")) {
                         UpdateNickname();
                         CurrentUser.UpdateUserDetails();
                         SceneManager.LoadScene(Constants.SCENE_HIERARCHY);
@@ -179,7 +179,7 @@ public class LoginContainer : MonoBehaviour {
                 if (task.IsFaulted) {
                     if (Utils.CheckError(task.Exception, (int) AuthError.EmailAlreadyInUse)) {
                         executeOnMainThread.Enqueue(() => {
-                            if (PrefUtils.GetEmail().Contains("@studio.example")) {
+                            if (PrefUtils.GetEmail().Contains("@players.example")) {
                                 CurrentUser.GetUser().DeleteAsync();
                             }
 

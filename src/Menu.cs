@@ -141,7 +141,7 @@ public class Menu : MonoBehaviour {
     };
 
     public void HierarchyClick() {
-        if (CurrentUser.GetUser() != null && !PrefUtils.GetEmail().Contains("@studio.example")) {
+        if (CurrentUser.GetUser() != null && !PrefUtils.GetEmail().Contains("@players.example")) {
             CurrentUser.UpdateUserDetails();
             SessionData.Instance.LogEvent("MAIN_MENU", "Food_chain", "click");
             Overlay.Instance.LoadScene(Constants.SCENE_HIERARCHY);

@@ -81,7 +81,7 @@ public class PrefUtils
     /// </summary>
     internal static string GetEmail()
     {
-        return PlayerPrefs.GetString(Constants.PREF_EMAIL, GetDeviceId() + "@studio.example");
+        return PlayerPrefs.GetString(Constants.PREF_EMAIL, GetDeviceId() + "@players.example");
     }
 
     internal static void SetAndroidOnlineScreenInterstitial(bool booleanValue)

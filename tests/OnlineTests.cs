@@ -81,7 +81,7 @@ public class OnlineTests : Play, IDisposable
         Assert.Contains("MessageLabel: Parola este prea scurtă.", Do("click OK", "set EmailInput ana@x.example", "click LoginDone"));
         Assert.Contains("MessageLabel: Adresa de email nu este validă.", Do("click OK", "set EmailInput ana", "click ForgotPassword"));
         Assert.Contains("MessageLabel: There is no such user.", Do("click OK", "set EmailInput ana@x.example", "click ForgotPassword"));
-        Do("click OK", "set EmailInput " + SystemInfo.deviceUniqueIdentifier + "@studio.example", "click ForgotPassword");
+        Do("click OK", "set EmailInput " + SystemInfo.deviceUniqueIdentifier + "@players.example", "click ForgotPassword");
         Assert.Contains("MessageLabel: Ți-am trimis un email pentru resetarea parolei.", screen);
     }
 
@@ -93,7 +93,7 @@ public class OnlineTests : Play, IDisposable
         Assert.NotEqual(bob, Me);
         Do("click Hierarchy", "set NicknameInput Bob", "set EmailInput bob@x.example", "set PasswordInput wrong", "click LoginDone");
         Assert.Contains("MessageLabel: Parola este greșită.", screen);
-        Assert.True(FirebaseAuth.DefaultInstance.SendPasswordResetEmailAsync(SystemInfo.deviceUniqueIdentifier + "@studio.example").ContinueWith(t => t.IsFaulted).Result);
+        Assert.True(FirebaseAuth.DefaultInstance.SendPasswordResetEmailAsync(SystemInfo.deviceUniqueIdentifier + "@players.example").ContinueWith(t => t.IsFaulted).Result);
         Assert.Contains("scene: hierarchy", Do("click OK", "set PasswordInput right", "click LoginDone"));
         Assert.Equal(bob, Me);
     }
