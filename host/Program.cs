@@ -35,6 +35,21 @@ public static class Host
     public static string Command(string line)
     {
         string[] words = line.Trim().Split(' ', 3);
+        try
+        {
+            Execute(words, line);
+        }
+        catch (Exception e)
+        {
+            Debug.LogError(e);
+        }
+        Run(1);
+        return Screen();
+    }
+
+    // As in Unity, a handler's exception is logged and the game goes on.
+    static void Execute(string[] words, string line)
+    {
         switch (words[0])
         {
             case "click":
@@ -53,8 +68,6 @@ public static class Host
                 Console.Error.WriteLine("Unknown command: " + line);
                 break;
         }
-        Run(1);
-        return Screen();
     }
 
     public static void Run(float seconds)
