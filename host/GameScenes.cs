@@ -5,8 +5,7 @@ public static partial class Scenes
 {
     static void BuildGame()
     {
-        GameObject root = Obj("UI Root");
-        root.tag = "Root";
+        GameObject root = Root();
         Game game = Obj<Game>("Game", root);
         Sounds(game);
         Label("Label", Fade("UnMoment", root).gameObject);
@@ -89,7 +88,7 @@ public static partial class Scenes
 
     static void BuildCategories()
     {
-        GameObject root = Obj("UI Root");
+        GameObject root = Root();
         Categories categories = Obj<Categories>("Categories", root);
         Obj<UIGrid>("Grid", root);
         categories.subject = Prefab("Subject");
@@ -102,7 +101,7 @@ public static partial class Scenes
 
     static void BuildLevelMap()
     {
-        GameObject root = Obj("UI Root");
+        GameObject root = Root();
         nivele map = Obj<nivele>("Levels", root);
         Sounds(map);
         map.currentLevelParticle = Prefab("CurrentLevelParticle").AddComponent<ParticleSystem>();

@@ -6,8 +6,7 @@ public static partial class Scenes
 {
     static void BuildMenu()
     {
-        GameObject root = Obj("UI Root");
-        root.tag = "Root";
+        GameObject root = Root();
         Label("Label", Fade("UnMoment", root).gameObject);
         Label("Label_PuneCuvantul", root);
 

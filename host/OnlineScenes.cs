@@ -3,13 +3,6 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    static GameObject Root()
-    {
-        GameObject root = Obj("UI Root");
-        root.tag = "Root";
-        return root;
-    }
-
     static GameObject Grid(GameObject parent)
     {
         return Obj<UIGrid>("Grid", parent).gameObject;

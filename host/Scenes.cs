@@ -50,6 +50,14 @@ public static partial class Scenes
         Obj<Ads>("Ads");
     }
 
+    /// <summary>The scene's "UI Root", tagged "Root" for the scripts that add popups to it.</summary>
+    static GameObject Root()
+    {
+        GameObject root = Obj("UI Root");
+        root.tag = "Root";
+        return root;
+    }
+
     public static GameObject Obj(string name, GameObject parent = null)
     {
         var go = new GameObject(name);

@@ -32,18 +32,21 @@ namespace GoogleMobileAds.Api
     {
     }
 
-    public class InterstitialAd
+    // What both ad kinds share: loading one makes it ready; showing a ready one uses it up.
+    public abstract class LoadableAd
     {
+        readonly string kind;
         bool loaded;
 
-        public InterstitialAd(string adUnitId)
+        protected LoadableAd(string kind)
         {
+            this.kind = kind;
         }
 
-        public void LoadAd(AdRequest request)
+        protected void Load()
         {
             loaded = true;
-            Console.Error.WriteLine("Ads: interstitial loaded");
+            Console.Error.WriteLine("Ads: " + kind + " loaded");
         }
 
         public bool IsLoaded()
@@ -51,18 +54,38 @@ namespace GoogleMobileAds.Api
             return loaded;
         }
 
-        public void Show()
+        protected bool Shown()
         {
             if (!loaded)
-                return;
+                return false;
             loaded = false;
-            Console.Error.WriteLine("Ads: interstitial shown");
+            Console.Error.WriteLine("Ads: " + kind + " shown");
+            return true;
         }
     }
 
-    public class RewardBasedVideoAd
+    public class InterstitialAd : LoadableAd
     {
-        bool loaded;
+        public InterstitialAd(string adUnitId) : base("interstitial")
+        {
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            Load();
+        }
+
+        public void Show()
+        {
+            Shown();
+        }
+    }
+
+    public class RewardBasedVideoAd : LoadableAd
+    {
+        RewardBasedVideoAd() : base("rewarded video")
+        {
+        }
 
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
 
@@ -71,23 +94,16 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            loaded = true;
-            Console.Error.WriteLine("Ads: rewarded video loaded");
-        }
-
-        public bool IsLoaded()
-        {
-            return loaded;
+            Load();
         }
 
         public void Show()
         {
-            if (!loaded)
-                return;
-            loaded = false;
-            Console.Error.WriteLine("Ads: rewarded video shown");
-            OnAdRewarded?.Invoke(this, new Reward());
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
+            if (Shown())
+            {
+                OnAdRewarded?.Invoke(this, new Reward());
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
+            }
         }
     }
 }
