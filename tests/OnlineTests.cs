@@ -173,7 +173,6 @@ public class OnlineTests : Play, IDisposable
         Assert.Contains("scene: fight", Do("click Back", "wait 1"));
     }
 
-    // Needs the game scene (branch issue4): letter keys, GameOver's SpriteNext, the WordLanguage flag, back's leave popup.
     [Fact]
     public void PlayingAWordReportsAGuessALossOrLeaving()
     {
