@@ -80,11 +80,6 @@ public static class Host
         }
     }
 
-    static GameObject Find(string name, int nth = 1)
-    {
-        return Engine.Roots.SelectMany(Tree).Where(go => go.name == name && go.activeInHierarchy).Skip(nth - 1).FirstOrDefault();
-    }
-
     // Taps the nth shown button of that name; a disabled button or collider takes no tap.
     static void Click(string name, int nth)
     {
@@ -102,7 +97,7 @@ public static class Host
 
     static void Set(string name, string value)
     {
-        GameObject go = Find(name);
+        GameObject go = GameObject.Find(name);
         if (go?.GetComponent<UIInput>() is UIInput input)
         {
             input.value = value;

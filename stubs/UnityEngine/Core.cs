@@ -454,8 +454,6 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public int particleCount;
-
         public struct EmitParams
         {
             public float startLifetime;
@@ -463,7 +461,6 @@ namespace UnityEngine
 
         public void Emit(EmitParams emitParams, int count)
         {
-            particleCount += count;
         }
     }
 
