@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using Firebase;
 using Firebase.Auth;
 using Firebase.Functions;
@@ -11,10 +12,10 @@ using Assets.Scripts;
 public class AuthPresenter {
     Firebase.Auth.FirebaseAuth auth;
     DependencyStatus dependencyStatus = DependencyStatus.UnavailableOther;
-    Queue<Action> executeOnMainThread;
+    ConcurrentQueue<Action> executeOnMainThread;
     RemoteConfig remoteConfig;
 
-    public AuthPresenter(Queue<Action> executeOnMainThread = null, RemoteConfig remoteConfig = null) {
+    public AuthPresenter(ConcurrentQueue<Action> executeOnMainThread = null, RemoteConfig remoteConfig = null) {
         this.executeOnMainThread = executeOnMainThread;
         this.remoteConfig = remoteConfig;
     }
@@ -60,7 +61,7 @@ public class AuthPresenter {
             }
 
             // On successful sign in user data found.
-            CurrentUser.UpdateUserDetails();
+            executeOnMainThread.Enqueue(() => { CurrentUser.UpdateUserDetails(); });
 
             FirebaseUser newUser = task.Result;
             Debug.LogFormat("User signed in successfully: {0} ({1})",

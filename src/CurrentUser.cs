@@ -92,7 +92,7 @@ public class CurrentUser
 		{
 			UserProfile profile = new UserProfile
 			{
-				DisplayName = Constants.DEFAULT_USER_NAME,
+				DisplayName = v,
 			};
 
 			GetUser().UpdateUserProfileAsync(profile);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using UnityEngine;
 using Assets.Scripts;
 
@@ -17,7 +18,7 @@ public class Fight : MonoBehaviour
 	/// Cloud-call callbacks finish on a worker thread, so they are queued here and run from Update
 	/// on the main thread, where Unity UI objects may be touched.
 	/// </summary>
-	public static readonly Queue<Action> executeOnMainThread = new Queue<Action>();
+	public static readonly ConcurrentQueue<Action> executeOnMainThread = new ConcurrentQueue<Action>();
 
 	public UILabel addWordLabel;
 
@@ -30,9 +31,9 @@ public class Fight : MonoBehaviour
 		}
 
 		// Runs every queued callback each frame, in the order they were added.
-		while (executeOnMainThread.Count > 0)
+		while (executeOnMainThread.TryDequeue(out Action action))
 		{
-			executeOnMainThread.Dequeue().Invoke();
+			action.Invoke();
 		}
 	}
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using Firebase.Functions;
 using UnityEngine;
 
@@ -24,7 +25,7 @@ public class FirebaseCloudCall<T>
 		/// Callbacks run only when both a callback and a queue are given. They are added with +=,
 		/// so reusing one instance for several calls fires earlier callbacks as well.
 		/// </summary>
-		public void CallFunction(string functionName, Queue<Action> executeOnMainThread = null, OnSuccessDelegate onSuccessDelegate = null, OnFailedDelegate onFailedDelegate = null, IDictionary<string, object> dictionary = null)
+		public void CallFunction(string functionName, ConcurrentQueue<Action> executeOnMainThread = null, OnSuccessDelegate onSuccessDelegate = null, OnFailedDelegate onFailedDelegate = null, IDictionary<string, object> dictionary = null)
 		{
 		if (onSuccessDelegate != null)
 			onSuccessCallback += onSuccessDelegate;

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using UnityEngine;
 
 using Firebase;
@@ -36,7 +37,7 @@ public class FirebaseSession : MonoBehaviour
     /// <summary>
     /// Filled from task continuations and drained in Update on the main thread.
     /// </summary>
-    private static readonly Queue<Action> executeOnMainThread = new Queue<Action>();
+    private static readonly ConcurrentQueue<Action> executeOnMainThread = new ConcurrentQueue<Action>();
 
     void Awake ()
     {
@@ -105,7 +106,9 @@ public class FirebaseSession : MonoBehaviour
                 return;
             }
 
-            CurrentUser.UpdateUserDetails ();
+            executeOnMainThread.Enqueue (() => {
+                CurrentUser.UpdateUserDetails ();
+            });
             Firebase.Auth.FirebaseUser newUser = task.Result;
             Debug.LogFormat("User signed in successfully: {0} ({1})",
                 newUser.DisplayName, newUser.UserId);
@@ -148,8 +151,8 @@ public class FirebaseSession : MonoBehaviour
     void Update ()
     {
         // Runs every queued action this frame, including any enqueued while draining.
-        while(executeOnMainThread.Count > 0) {
-            executeOnMainThread.Dequeue()();
+        while(executeOnMainThread.TryDequeue(out Action action)) {
+            action();
         }
     }
     public void FetchData() {
@@ -185,9 +188,9 @@ public class FirebaseSession : MonoBehaviour
 
             executeOnMainThread.Enqueue (() => {
                 PrefUtils.SetAndroidOnlineScreenInterstitial (Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue("androidOnlineScreenInterstitial").BooleanValue);
-                // Ordinary string comparison: the upgrade object shows when the app's version
-                // string sorts before the remote one. An empty remote value never triggers it.
-                if (Application.version.CompareTo (storeVersion) < 0) {
+                // The upgrade object shows when the app's version comes before the remote one,
+                // compared part by part as numbers. An empty remote value never triggers it.
+                if (Utils.CompareVersions (Application.version, storeVersion) < 0) {
                     upgradeGameObject.SetActive(true);
                 }
             });

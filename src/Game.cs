@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System;
 using Firebase;
 using Firebase.Auth;
@@ -109,9 +110,9 @@ public class Game : MonoBehaviour {
 
 		// Drains callbacks queued by the Firebase function call so they run on Unity's main
 		// thread, where scene objects may be touched.
-		while(executeOnMainThread.Count > 0)
+		while(executeOnMainThread.TryDequeue(out Action action))
 		{
-			executeOnMainThread.Dequeue().Invoke();
+			action.Invoke();
 		}
 	}
 
@@ -927,5 +928,5 @@ public class Game : MonoBehaviour {
     /// <summary>
     /// Static, so it is shared by every Game instance and persists across scene loads.
     /// </summary>
-    private static readonly Queue<Action> executeOnMainThread = new Queue<Action>();
+    private static readonly ConcurrentQueue<Action> executeOnMainThread = new ConcurrentQueue<Action>();
 }

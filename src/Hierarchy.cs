@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using UnityEngine;
 
 public class Hierarchy : MonoBehaviour
@@ -11,7 +12,7 @@ public class Hierarchy : MonoBehaviour
     /// Static, so actions still queued when the scene unloads survive and run in the next
     /// instance's Update.
     /// </summary>
-    private static readonly Queue<Action> ExecuteOnMainThread = new Queue<Action>();
+    private static readonly ConcurrentQueue<Action> ExecuteOnMainThread = new ConcurrentQueue<Action>();
 
     private void Start()
     {
@@ -29,9 +30,9 @@ public class Hierarchy : MonoBehaviour
 
         // Callbacks handed to the cloud call through this queue run here, inside Unity's frame
         // loop on the main thread.
-        while (ExecuteOnMainThread.Count > 0)
+        while (ExecuteOnMainThread.TryDequeue(out Action action))
         {
-            ExecuteOnMainThread.Dequeue().Invoke();
+            action.Invoke();
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using Firebase.Auth;
 using Assets.Scripts;
 using Firebase.Functions;
@@ -12,15 +13,15 @@ public class LoginContainer : MonoBehaviour {
     public UIInput nicknameInput;
     public UIInput emailInput;
     public TweenAlpha loginContainerTweenAlpha;
-    private static readonly Queue<Action> executeOnMainThread = new Queue<Action>();
+    private static readonly ConcurrentQueue<Action> executeOnMainThread = new ConcurrentQueue<Action>();
 
     private void Start() {
         nicknameInput.value = CurrentUser.GetNickname();
     }
 
     private void Update() {
-        while (executeOnMainThread.Count > 0) {
-            executeOnMainThread.Dequeue().Invoke();
+        while (executeOnMainThread.TryDequeue(out Action action)) {
+            action.Invoke();
         }
     }
 
@@ -53,6 +54,19 @@ public class LoginContainer : MonoBehaviour {
         FirebaseAuth auth = FirebaseAuth.DefaultInstance;
         Credential credential = EmailAuthProvider.GetCredential(PrefUtils.GetEmail(), PrefUtils.GetPassword());
         auth.CurrentUser.ReauthenticateAsync(credential).ContinueWith(task => {
+            if (task.IsCanceled) {
+                executeOnMainThread.Enqueue(() => { Overlay.Instance.HideLoading(); });
+                return;
+            }
+
+            if (task.IsFaulted) {
+                executeOnMainThread.Enqueue(() => {
+                    Overlay.Instance.HideLoading();
+                    Overlay.Instance.ShowMessage(Utils.GetFirebaseErrorMessage(task.Exception));
+                });
+                return;
+            }
+
             if (task.IsCompleted) {
                 executeOnMainThread.Enqueue(() => { UpdateEmailAndPassword(); });
             }
@@ -66,6 +80,7 @@ public class LoginContainer : MonoBehaviour {
                 Debug.Log("SignInWithEmailAndPasswordAsync");
                 if (task.IsCanceled) {
                     Debug.LogError("SignInWithEmailAndPasswordAsync was canceled.");
+                    executeOnMainThread.Enqueue(() => { Overlay.Instance.HideLoading(); });
                     return;
                 }
 
@@ -173,6 +188,7 @@ public class LoginContainer : MonoBehaviour {
             user.UpdateEmailAsync(emailInput.value).ContinueWith(task => {
                 if (task.IsCanceled) {
                     Debug.LogError("UpdateEmailAsync was canceled.");
+                    executeOnMainThread.Enqueue(() => { Overlay.Instance.HideLoading(); });
                     return;
                 }
 
@@ -209,6 +225,7 @@ public class LoginContainer : MonoBehaviour {
             user.UpdatePasswordAsync(newPassword).ContinueWith(task => {
                 if (task.IsCanceled) {
                     Debug.LogError("UpdatePasswordAsync was canceled.");
+                    executeOnMainThread.Enqueue(() => { Overlay.Instance.HideLoading(); });
                     return;
                 }
 
@@ -248,6 +265,7 @@ public class LoginContainer : MonoBehaviour {
         FirebaseAuth.DefaultInstance.SendPasswordResetEmailAsync(emailAddress).ContinueWith(task => {
             if (task.IsCanceled) {
                 Debug.LogError("SendPasswordResetEmailAsync was canceled.");
+                executeOnMainThread.Enqueue(() => { Overlay.Instance.HideLoading(); });
                 return;
             }
 

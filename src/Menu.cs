@@ -1,12 +1,13 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using UnityEngine;
 using System;
 using Assets.Scripts;
 using Firebase.Auth;
 
 public class Menu : MonoBehaviour {
-    private static readonly Queue<Action> executeOnMainThread = new Queue<Action>();
+    private static readonly ConcurrentQueue<Action> executeOnMainThread = new ConcurrentQueue<Action>();
 
     public GameObject fadeOut;
     int NotificationId;
@@ -48,8 +49,8 @@ public class Menu : MonoBehaviour {
             Application.Quit();
         }
 
-        while (executeOnMainThread.Count > 0) {
-            executeOnMainThread.Dequeue().Invoke();
+        while (executeOnMainThread.TryDequeue(out Action action)) {
+            action.Invoke();
         }
     }
    

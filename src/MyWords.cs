@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System;
@@ -24,7 +25,7 @@ public class MyWords : MonoBehaviour
     /// is given this queue; what it enqueues runs from Update on the main thread, where Unity
     /// objects may be touched.
     /// </summary>
-    private static readonly Queue<Action> ExecuteOnMainThread = new Queue<Action>();
+    private static readonly ConcurrentQueue<Action> ExecuteOnMainThread = new ConcurrentQueue<Action>();
 
     void Start () {
         getWords();
@@ -66,9 +67,9 @@ public class MyWords : MonoBehaviour
         {
             backButton();
         }
-        while (ExecuteOnMainThread.Count > 0)
+        while (ExecuteOnMainThread.TryDequeue(out Action action))
         {
-            ExecuteOnMainThread.Dequeue().Invoke();
+            action.Invoke();
         }
     }
 

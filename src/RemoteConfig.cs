@@ -1,16 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using Firebase.RemoteConfig;
 using UnityEngine;
 
 public class RemoteConfig : MonoBehaviour {
-    private static readonly Queue<Action> executeOnMainThread = new Queue<Action>();
+    private static readonly ConcurrentQueue<Action> executeOnMainThread = new ConcurrentQueue<Action>();
 
     public GameObject upgradeGameObject;
 
     private void Update() {
-        while (executeOnMainThread.Count > 0) {
-            executeOnMainThread.Dequeue().Invoke();
+        while (executeOnMainThread.TryDequeue(out Action action)) {
+            action.Invoke();
         }
     }
 
@@ -48,7 +49,7 @@ public class RemoteConfig : MonoBehaviour {
                         .GetValue("androidOnlineScreenInterstitial").BooleanValue);
 
 #if UNITY_ANDROID
-                    if (Application.version.CompareTo(storeVersion) < 0) {
+                    if (Utils.CompareVersions(Application.version, storeVersion) < 0) {
                         upgradeGameObject.SetActive(true);
                     }
 #endif

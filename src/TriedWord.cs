@@ -16,9 +16,9 @@ public class TriedWord : MonoBehaviour
         if (string.IsNullOrEmpty(word.GetAuthorName()))
         {
             
-            if (word.GetGuessedTimes() > 0)
+            if (word.GetGuessedTimes() == 1)
             {
-                labelGuessed.text = word.GetGuessedTimes() + " " + "ghicit" + "\n";
+                labelGuessed.text = word.GetGuessedTimes() + " " + "a ghicit" + "\n";
             } 
             else
             {

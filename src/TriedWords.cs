@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using UnityEngine;
 using System;
 using UnityEngine.SceneManagement;
@@ -21,7 +22,7 @@ public class TriedWords : MonoBehaviour
     /// Static, so shared by every instance and kept across scene loads. Callbacks the cloud call
     /// puts here run from Update on the main thread.
     /// </summary>
-    private static readonly Queue<Action> ExecuteOnMainThread = new Queue<Action>();
+    private static readonly ConcurrentQueue<Action> ExecuteOnMainThread = new ConcurrentQueue<Action>();
 
     // Use this for initialization
     void Start()
@@ -78,9 +79,9 @@ public class TriedWords : MonoBehaviour
         {
             BackButton();
         }
-        while (ExecuteOnMainThread.Count > 0)
+        while (ExecuteOnMainThread.TryDequeue(out Action action))
         {
-            ExecuteOnMainThread.Dequeue().Invoke();
+            action.Invoke();
         }
     }
 

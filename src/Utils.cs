@@ -83,6 +83,24 @@ public class Utils{
         return exception.Message;
     }
 
+    /// <summary>
+    /// Compares dotted versions part by part as numbers, so "1.9" comes before "1.10"; a missing or
+    /// non-numeric part counts as 0, so "1.0" equals "1.0.0".
+    /// </summary>
+    public static int CompareVersions(string a, string b)
+    {
+        string[] x = a.Split('.'), y = b.Split('.');
+        for (int i = 0; i < Math.Max(x.Length, y.Length); i++)
+        {
+            int p, q;
+            int.TryParse(i < x.Length ? x[i] : "0", out p);
+            int.TryParse(i < y.Length ? y[i] : "0", out q);
+            if (p != q)
+                return p.CompareTo(q);
+        }
+        return 0;
+    }
+
     public static string CalculateMD5Hash(string input)
     {
         // step 1, calculate MD5 hash from input

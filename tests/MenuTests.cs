@@ -143,6 +143,7 @@ public class MenuTests : Play
     [Theory]
     [InlineData("1.1", true)]
     [InlineData("1.0", false)]
+    [InlineData("1.0.0", false)]
     public void UpgradeShowsForANewerStoreVersion(string version, bool shown)
     {
         Environment.SetEnvironmentVariable(StoreVersion, version);
