@@ -15,7 +15,7 @@ public class Ads : MonoBehaviour
         {
             if (instance == null)
             {
-                instance = new Ads();
+                instance = FindObjectOfType<Ads>();
             }
             return instance;
         }
@@ -35,6 +35,11 @@ public class Ads : MonoBehaviour
     private void RequestInterstitial()
     {
         string adUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
+        // The previous interstitial is released before a new one takes its place.
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
         interstitial = new InterstitialAd(adUnitId);
         AdRequest request = new AdRequest.Builder().AddTestDevice(testDeviceid).AddTestDevice("YOUR_SECOND_TEST_DEVICE_ID").Build();
         interstitial.LoadAd(request);

@@ -54,30 +54,30 @@ public class CelebrateLevel : MonoBehaviour
 		yield return new WaitForSeconds(1);
 		int greseli = PlayerPrefs.GetInt("NR_GRESELI");
 		int level = PlayerPrefs.GetInt("LEVEL");
-		// Indexed with LEVEL itself, one past the slot written in Start.
+		// LEVEL is 1-based, so the slot written in Start is LEVEL - 1.
 		List<int> levels = CurrentUser.getLevelsForSubject(PlayerPrefs.GetString("SUBJECT"));
-		print(levels[level] +" "+ greseli);
-		if (levels[level] > 0){
+		print(levels[level - 1] +" "+ greseli);
+		if (levels[level - 1] > 0){
 			GameObject.Find("Star1").GetComponent<UIWidget>().alpha =1;
 		}
-		if (levels[level] > 1)
+		if (levels[level - 1] > 1)
 		{
 			GameObject.Find("Star2").GetComponent<UIWidget>().alpha = 1;
-		}if (levels[level] > 2)
+		}if (levels[level - 1] > 2)
 		{
 			GameObject.Find("Star3").GetComponent<UIWidget>().alpha = 1;
 		}
 
 		// New stars animate by mistake count: star one below 5, star two below 4, star three only
 		// at 0.
-		if (levels[level] < 1 && greseli < 5){
+		if (levels[level - 1] < 1 && greseli < 5){
 			Instantiate(ParticleStars, GameObject.Find("Star1").transform, false);
 			GameObject.Find("Star1").GetComponent<TweenAlpha>().enabled = true;
 
 			yield return new WaitForSeconds(2);
 		}
 
-		if (levels[level] < 2 && greseli < 4)
+		if (levels[level - 1] < 2 && greseli < 4)
 		{
 			Instantiate(ParticleStars, GameObject.Find("Star2").transform, false);
 			GameObject.Find("Star2").GetComponent<TweenAlpha>().enabled = true;
@@ -85,7 +85,7 @@ public class CelebrateLevel : MonoBehaviour
 			yield return new WaitForSeconds(2);
 		}
 
-		if (levels[level] < 3 && greseli == 0)
+		if (levels[level - 1] < 3 && greseli == 0)
 		{
 			Instantiate(ParticleStars, GameObject.Find("Star3").transform, false);
 			GameObject.Find("Star3").GetComponent<TweenAlpha>().enabled = true;

@@ -25,6 +25,7 @@ namespace Assets.Scripts
         public const string PREF_USER_NICKNAME = "PREF_USER_NICKNAME";
         public const string PREF_MUSIC = "PREF_MUSIC";
         public const string PREF_MUSIC_VOLUME = "PREF_MUSIC_VOLUME";
+        public const string PREF_SOUND_EFFECTS = "PREF_SOUND_EFFECTS";
         public const string PREF_SOUND_EFFECTS_VOLUME = "PREF_SOUND_EFFECTS_VOLUME";
         public const string PREF_EMAIL = "PREF_EMAIL";
         public const string PREF_PASSWORD = "PREF_PASSWORD";

@@ -25,7 +25,7 @@ public class FirebaseSession : MonoBehaviour
         get {
             if (instance == null)
             {
-                instance = new FirebaseSession ();
+                instance = FindObjectOfType<FirebaseSession> ();
             }
             return instance;
         }

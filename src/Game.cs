@@ -205,15 +205,16 @@ public class Game : MonoBehaviour {
                 textAsset =  Resources.Load("Madness_" + Localization.language) as TextAsset;
 		    }
 		    
-		    // Splits on '\n' only; Trim then removes any '\r' left over from CRLF files.
+		    // Splits on '\n' only; Trim then removes any '\r' left over from CRLF files, and blank
+		    // lines are skipped.
 		    string[] temp = textAsset.text.Split(new[] { "\n"[0] });
 		    foreach (var word in temp)
 		    {
-		        cuvinte.Add(word.Trim());
+		        if (word.Trim() != "")
+		            cuvinte.Add(word.Trim());
 		    }
 
-		    // Random.Range with int bounds excludes the upper bound, so any line can be picked,
-		    // including an empty one.
+		    // Random.Range with int bounds excludes the upper bound, so any word can be picked.
 		    cuvant = cuvinte[UnityEngine.Random.Range(0, cuvinte.Count)].ToString();
 		}
 
@@ -522,8 +523,11 @@ public class Game : MonoBehaviour {
 				if(!wordLabel.text.Contains("_")) 
 				{
 					// A finished word is worth its length in extra points, on top of one point per
-					// correct letter.
-					AddPoints(cuvant.Length);
+					// correct letter; two-player words earn none.
+					if(!PlayerPrefs.HasKey("TWO_PLAYERS"))
+					{
+						AddPoints(cuvant.Length);
+					}
 					if(nebunesc)
 					{
 						if(!PlayerPrefs.HasKey("TWO_PLAYERS"))
@@ -606,7 +610,10 @@ public class Game : MonoBehaviour {
 
 	public void Gameover()
 	{
-		GuessedWord ();
+		if(PlayerPrefs.HasKey("ONLINE_WORD_ID"))
+		{
+			GuessedWord ();
+		}
 		darkBackgroundTweenAlpha.PlayForward();
 		if(nebunesc)
 		{

@@ -18,7 +18,7 @@ public class MediaPlayer : MonoBehaviour
 	public static MediaPlayer Instance {
 		get {
 			if (instance == null) {
-				instance = new MediaPlayer ();
+				instance = FindObjectOfType<MediaPlayer> ();
 			}
 			return instance;
 		}

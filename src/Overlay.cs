@@ -25,7 +25,7 @@ public class Overlay : MonoBehaviour
         {
             if (instance == null)
             {
-                instance = new Overlay();
+                instance = FindObjectOfType<Overlay>();
             }
             return instance;
         }

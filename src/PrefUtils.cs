@@ -121,13 +121,13 @@ public class PrefUtils
 
     internal static void SetSoundActive(int v)
     {
-        PlayerPrefs.SetInt(Constants.PREF_SOUND_EFFECTS_VOLUME, v);
+        PlayerPrefs.SetInt(Constants.PREF_SOUND_EFFECTS, v);
     }
 
     internal static bool GetSoundsActive()
     {
         // Only exactly 1 counts as on; unset reads as off.
-        return PlayerPrefs.GetInt(Constants.PREF_SOUND_EFFECTS_VOLUME, 0) == 1;
+        return PlayerPrefs.GetInt(Constants.PREF_SOUND_EFFECTS, 0) == 1;
     }
 
     internal static void DeleteLoginData()

@@ -37,12 +37,14 @@ public class SessionData
 
     public IEnumerator loadImage(string url, UITexture uiTexture)
     {
-        WWW www = new WWW(url);
-        yield return www;
-        // Keeps the old texture when the download produced none.
-        if(www.texture != null)
+        using (WWW www = new WWW(url))
         {
-            uiTexture.mainTexture = www.texture;
+            yield return www;
+            // Keeps the old texture when the download failed.
+            if(string.IsNullOrEmpty(www.error))
+            {
+                uiTexture.mainTexture = www.texture;
+            }
         }
     }
 

@@ -78,7 +78,7 @@ public class nivele : MonoBehaviour
 		// loop.
 		if (SessionData.Instance.finishedWithStars > -1 && lastPlayedAssetLevel != null) {
 			lastPlayedAssetLevel.showStars (SessionData.Instance.finishedWithStars);
-			SessionData.Instance.finishedWithStars = 0;
+			SessionData.Instance.finishedWithStars = -1;
 			StartCoroutine (moveCameraToObject (nextUnlockedLevel.transform, lastUnlockedAssetLevel, nextUnlockedLevelIndex));
 
 		} else {

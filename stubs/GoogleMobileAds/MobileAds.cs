@@ -79,6 +79,11 @@ namespace GoogleMobileAds.Api
         {
             Shown();
         }
+
+        public void Destroy()
+        {
+            Console.Error.WriteLine("Ads: interstitial destroyed");
+        }
     }
 
     public class RewardBasedVideoAd : LoadableAd

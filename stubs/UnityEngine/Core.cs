@@ -380,9 +380,10 @@ namespace UnityEngine
         }
     }
 
-    public class WWW
+    public class WWW : IDisposable
     {
         public Texture2D texture;
+        public string error;
 
         public WWW(string url)
         {
@@ -391,6 +392,10 @@ namespace UnityEngine
         public static string EscapeURL(string s)
         {
             return WebUtility.UrlEncode(s);
+        }
+
+        public void Dispose()
+        {
         }
     }
 

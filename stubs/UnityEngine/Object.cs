@@ -58,6 +58,11 @@ namespace UnityEngine
             go.kept = true;
         }
 
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            return Engine.objects.Where(go => go.activeInHierarchy).Select(go => go.GetComponent<T>()).FirstOrDefault(c => c != null);
+        }
+
         public static T Instantiate<T>(T original) where T : Object
         {
             return Instantiate(original, null, false);
