@@ -337,7 +337,7 @@ public class Game : MonoBehaviour {
 
 		// The displayed text becomes the editable buffer that guesses fill in, one index at a
 		// time.
-		cuvant_curent = (wordLabel.text).ToString().ToCharArray();
+		cuvant_curent = wordLabel.text.ToCharArray();
 	}
 	
 	IEnumerator Nebuneste()
@@ -375,7 +375,7 @@ public class Game : MonoBehaviour {
 			}
 
 			labelMillis.text = (milliseconds % 1000) + "";
-			labelSeconds.text = (int)(milliseconds / 1000) + "";
+			labelSeconds.text = (milliseconds / 1000) + "";
 			// The clock runs 1.5 times faster than real time: a 0.02 s frame takes 30 ms off.
 			milliseconds = milliseconds - (int)(Time.deltaTime * 1500);
 		}
@@ -425,21 +425,21 @@ public class Game : MonoBehaviour {
 			{
 				// Keys A, I, Ț and Ș also match their diacritic or cedilla variants; other keys
 				// compare ignoring case.
-				if((label.text).ToString().Equals("A"))
+				if(label.text.Equals("A"))
 				{
 					if("AaĂăÂâ".Contains(cuvant_defapt[j].ToString()))
 					{
 						// j indexes both cuvant_defapt and cuvant_curent, which share one layout.
-						cuvant_curent[j] = char.Parse(cuvant_defapt[j].ToString());
+						cuvant_curent[j] = cuvant_defapt[j];
 						wordLabel.text = new string(cuvant_curent);
 						errorFlag = true;
 					}	
 				}
-				else if((label.text).ToString().Equals("I"))
+				else if(label.text.Equals("I"))
 				{
 					if("iIÎî".Contains(cuvant_defapt[j].ToString()))
 					{
-						cuvant_curent[j] = char.Parse(cuvant_defapt[j].ToString());
+						cuvant_curent[j] = cuvant_defapt[j];
 						wordLabel.text = new string(cuvant_curent);
 						errorFlag = true;
 					}	
@@ -448,7 +448,7 @@ public class Game : MonoBehaviour {
 				{
 					if("țȚţŢ".Contains(cuvant_defapt[j].ToString()))
 					{
-						cuvant_curent[j] = char.Parse(cuvant_defapt[j].ToString());
+						cuvant_curent[j] = cuvant_defapt[j];
 						wordLabel.text = new string(cuvant_curent);
 						errorFlag = true;
 					}	
@@ -457,14 +457,14 @@ public class Game : MonoBehaviour {
 				{
 					if("șȘşŞ".Contains(cuvant_defapt[j].ToString()))
 					{
-						cuvant_curent[j] = char.Parse(cuvant_defapt[j].ToString());
+						cuvant_curent[j] = cuvant_defapt[j];
 						wordLabel.text = new string(cuvant_curent);
 						errorFlag = true;
 					}	
 				}
 				else if(cuvant_defapt[j].ToString().ToLower().Equals(label.text.ToLower()))
 				{
-					cuvant_curent[j] = char.Parse(cuvant_defapt[j].ToString());
+					cuvant_curent[j] = cuvant_defapt[j];
 					wordLabel.text = new string(cuvant_curent);
 					errorFlag = true;
 				}
@@ -762,7 +762,7 @@ public class Game : MonoBehaviour {
 		for(int i = 0 ; i < nr ; i ++)
 		{
 			yield return new WaitForSeconds(.1f);
-			(Instantiate(banut, p, Quaternion.identity) as GameObject).GetComponent<TweenPosition>().PlayForward();
+			Instantiate(banut, p, Quaternion.identity).GetComponent<TweenPosition>().PlayForward();
 		}
 	}
 	
@@ -865,9 +865,9 @@ public class Game : MonoBehaviour {
 		click ();
 
 		// A word shorter than three characters is ignored, and the scene does not change.
-		if((label.text).ToString().Length >= 3)
+		if(label.text.Length >= 3)
 		{
-			PlayerPrefs.SetString ("WORD", (GameObject.Find("Label_PuneCuvantul").GetComponent<UILabel>().text).ToString ());
+			PlayerPrefs.SetString ("WORD", GameObject.Find("Label_PuneCuvantul").GetComponent<UILabel>().text);
 			PlayerPrefs.Save ();
 
             Overlay.Instance.LoadScene(Constants.SCENE_GAME);

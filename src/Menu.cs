@@ -88,8 +88,8 @@ public class Menu : MonoBehaviour {
 
     public void La_Dublu() {
         Click();
-        if ((GameObject.Find("Label_PuneCuvantul").GetComponent<UILabel>().text).ToString().Length >= 3) {
-            PlayerPrefs.SetString("WORD", (GameObject.Find("Label_PuneCuvantul").GetComponent<UILabel>().text).ToString());
+        if (GameObject.Find("Label_PuneCuvantul").GetComponent<UILabel>().text.Length >= 3) {
+            PlayerPrefs.SetString("WORD", GameObject.Find("Label_PuneCuvantul").GetComponent<UILabel>().text);
             PlayerPrefs.SetString("TWO_PLAYERS", "");
             PlayerPrefs.Save();
             SessionData.Instance.LogEvent("MAIN_MENU", "Double_game", "click");

@@ -85,13 +85,13 @@ public class nivele : MonoBehaviour
 			// With no current level (0 or less), the camera goes to the last unlocked level found
 			// in the loop. The marker particle is placed there in both branches.
 			if (SessionData.Instance.currentLevel <= 0) {
-				ParticleSystem effectsInstance = Instantiate (currentLevelParticle) as ParticleSystem;
+				ParticleSystem effectsInstance = Instantiate (currentLevelParticle);
 				effectsInstance.transform.position = unlockedAssetLevelGraphic.transform.position;
 
 				MoveCameraToCurrentLevel (unlockedAssetLevelGraphic.transform.parent.transform);
 
 			} else {
-                ParticleSystem effectsInstance = Instantiate(currentLevelParticle) as ParticleSystem;
+                ParticleSystem effectsInstance = Instantiate(currentLevelParticle);
                 effectsInstance.transform.position = unlockedAssetLevelGraphic.transform.position;
 
                 MoveCameraToCurrentLevel(currentAssetLevel.transform);
@@ -163,7 +163,7 @@ public class nivele : MonoBehaviour
 
 		MediaPlayer.Instance.PlaySound (sound_level_opened);
 
-		ParticleSystem effectsInstance = Instantiate (psNewLevelOpened) as ParticleSystem;
+		ParticleSystem effectsInstance = Instantiate (psNewLevelOpened);
 		effectsInstance.transform.position = targetToMoveTo.position;
 
 		targetToMoveTo.gameObject.GetComponent<UIWidget> ().alpha = 1;
@@ -173,7 +173,7 @@ public class nivele : MonoBehaviour
 		// The current-level marker appears 2 s after the unlock effect.
 		yield return new WaitForSeconds (2);
 
-		ParticleSystem currentLessonEffect = Instantiate (currentLevelParticle) as ParticleSystem;
+		ParticleSystem currentLessonEffect = Instantiate (currentLevelParticle);
 		currentLessonEffect.transform.position = targetToMoveTo.transform.position;
 	}
 
