@@ -96,9 +96,9 @@ public class FirebaseSession : MonoBehaviour
             }
             if (task.IsFaulted) {
                 Debug.LogError("SignInWithEmailAndPasswordAsync encountered an error: " + task.Exception);
-                // Only failure code 14 leads to creating an account with the same credentials;
+                // Only UserNotFound leads to creating an account with the same credentials;
                 // cancellation and any other error just log and leave the user signed out.
-                if (Utils.CheckError (task.Exception, 14)) {
+                if (Utils.CheckError (task.Exception, (int) AuthError.UserNotFound)) {
                     executeOnMainThread.Enqueue (() => {
                         CreateUser ();
                     });
@@ -181,9 +181,7 @@ public class FirebaseSession : MonoBehaviour
             Debug.Log(String.Format("Remote data loaded and ready (last fetch time {0}).",
                 info.FetchTime));
 
-            string storeVersion = "";
-
-            storeVersion = Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue("androidStoreBundleVersionCode").StringValue;
+            string storeVersion = Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue("androidStoreBundleVersionCode").StringValue;
             Debug.Log ("Value: " + (String.IsNullOrEmpty(storeVersion)? "NA" : storeVersion));
 
             executeOnMainThread.Enqueue (() => {

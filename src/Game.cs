@@ -585,18 +585,12 @@ public class Game : MonoBehaviour {
 			{"mistakes", mistakes},
 			{"userId", CurrentUser.GetId()}
 		};
-		IDictionary<string,object> data = dic;
 
-        new FirebaseCloudCall<string>().CallFunction(Constants.FUNCTION_WORD_TRIED, executeOnMainThread, null, null, data);
+        new FirebaseCloudCall<string>().CallFunction(Constants.FUNCTION_WORD_TRIED, executeOnMainThread, null, null, dic);
 	}
 	
-	/// <summary>
-	/// The level value is read but does not affect the points added.
-	/// </summary>
 	public void AddPoints(int nr)
 	{
-	    var level = Utils.getLevel();
-
         CurrentUser.ModifyPoints(nr);
 	}
 

@@ -75,7 +75,7 @@ public class Hierarchy : MonoBehaviour
         {
             var go = NGUITools.AddChild(grid, row);
 
-            go.GetComponent<RowLeaderboard>().SetDetails(index + "", user.GetName(), user.GetPointsString() + "",
+            go.GetComponent<RowLeaderboard>().SetDetails(index + "", user.GetName(), user.GetPointsString(),
                 user.GetId());
             index++;
         }

@@ -18,27 +18,27 @@ public class TriedWord : MonoBehaviour
             
             if (word.GetGuessedTimes() == 1)
             {
-                labelGuessed.text = word.GetGuessedTimes() + " " + "a ghicit" + "\n";
+                labelGuessed.text = word.GetGuessedTimes() + " a ghicit\n";
             } 
             else
             {
-                labelGuessed.text = word.GetGuessedTimes() + " " + "au ghicit" + "\n";
+                labelGuessed.text = word.GetGuessedTimes() + " au ghicit\n";
 
             }
             // Exactly one takes the singular; zero or more than one take the plural.
             if (word.GetNotGuessedTimes() == 1)
             {
-                labelGuessed.text += word.GetNotGuessedTimes() + " " + "n-a ghicit";
+                labelGuessed.text += word.GetNotGuessedTimes() + " n-a ghicit";
             }
             else
             {
-                labelGuessed.text += word.GetNotGuessedTimes() + " " + "n-au ghicit";
+                labelGuessed.text += word.GetNotGuessedTimes() + " n-au ghicit";
             }
             labelRecipient.text = "Pentru toată lumea";
         }
         else
         {
-            labelRecipient.text = "Pentru" + " " + word.GetAuthorName();
+            labelRecipient.text = "Pentru " + word.GetAuthorName();
             // For a single recipient, any guess count above zero counts as guessed.
             if (word.GetGuessedTimes() > 0)
             {

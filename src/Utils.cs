@@ -26,7 +26,7 @@ public class Utils{
 
     public static int GetAvailableWordsEverybody()
     {
-        return UnityEngine.PlayerPrefs.GetInt("AVAILABLE_WORDS_EVERYBORY", 20);
+        return UnityEngine.PlayerPrefs.GetInt("AVAILABLE_WORDS_EVERYBORY", Assets.Scripts.Constants.MAX_WORDS_ADD_PER_DAY);
     }
     public static int getLevel()
     {
