@@ -207,8 +207,8 @@ public class Game : MonoBehaviour {
 		    
 		    // Splits on '\n' only; Trim then removes any '\r' left over from CRLF files, and blank
 		    // lines are skipped.
-		    string[] temp = textAsset.text.Split(new[] { "\n"[0] });
-		    foreach (var word in temp)
+		    string[] lines = textAsset.text.Split(new[] { "\n"[0] });
+		    foreach (var word in lines)
 		    {
 		        if (word.Trim() != "")
 		            cuvinte.Add(word.Trim());
@@ -420,7 +420,7 @@ public class Game : MonoBehaviour {
 			//lithera e apasata
 			buton.isEnabled = false;
 			
-			bool errorFlag = false;
+			bool letterFound = false;
 			for(int j = 0 ; j < cuvant_defapt.Length ; j++ ) 
 			{
 				// Keys A, I, Ț and Ș also match their diacritic or cedilla variants; other keys
@@ -432,7 +432,7 @@ public class Game : MonoBehaviour {
 						// j indexes both cuvant_defapt and cuvant_curent, which share one layout.
 						cuvant_curent[j] = cuvant_defapt[j];
 						wordLabel.text = new string(cuvant_curent);
-						errorFlag = true;
+						letterFound = true;
 					}	
 				}
 				else if(label.text.Equals("I"))
@@ -441,7 +441,7 @@ public class Game : MonoBehaviour {
 					{
 						cuvant_curent[j] = cuvant_defapt[j];
 						wordLabel.text = new string(cuvant_curent);
-						errorFlag = true;
+						letterFound = true;
 					}	
 				}
 				else if(label.text.Equals("Ț"))
@@ -450,7 +450,7 @@ public class Game : MonoBehaviour {
 					{
 						cuvant_curent[j] = cuvant_defapt[j];
 						wordLabel.text = new string(cuvant_curent);
-						errorFlag = true;
+						letterFound = true;
 					}	
 				}
 				else if(label.text.Equals("Ș"))
@@ -459,20 +459,20 @@ public class Game : MonoBehaviour {
 					{
 						cuvant_curent[j] = cuvant_defapt[j];
 						wordLabel.text = new string(cuvant_curent);
-						errorFlag = true;
+						letterFound = true;
 					}	
 				}
 				else if(cuvant_defapt[j].ToString().ToLower().Equals(label.text.ToLower()))
 				{
 					cuvant_curent[j] = cuvant_defapt[j];
 					wordLabel.text = new string(cuvant_curent);
-					errorFlag = true;
+					letterFound = true;
 				}
 				
 			}
 
 			//daca nu e nici o litera corecta
-			if(!errorFlag)
+			if(!letterFound)
 			{
 				if(PrefUtils.GetVibrate()) 
                 { 

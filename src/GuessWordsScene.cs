@@ -57,7 +57,7 @@ public class GuessWordsScene : MonoBehaviour
     private void OnSuccessGetWordsToGuess(string words)
     {
         Overlay.Instance.HideLoading();
-        PopulateList(JsonUtility.FromJson<WordListObject>(words));
+        PopulateList(JsonUtility.FromJson<WordsListObject>(words));
     }
 
     private void OnFailedGetWordsToGuess(string errorMessage)
@@ -82,7 +82,7 @@ public class GuessWordsScene : MonoBehaviour
         Overlay.Instance.LoadScene(Constants.SCENE_GAME);
     }
 
-    private void PopulateList(WordListObject value)
+    private void PopulateList(WordsListObject value)
     {
         Word[] words = value.words;
 

@@ -1,10 +1,5 @@
 using System;
 
-public class WordListObject
-{
-	public Word[] words;
-}
-
 /// <summary>
 /// Wrapper that holds an array of words inside one object.
 /// </summary>
